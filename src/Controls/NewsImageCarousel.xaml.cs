@@ -104,8 +104,8 @@ public partial class NewsImageCarousel : UserControl
 
     private async Task LoadCurrentAsync()
     {
-        // While a download is running, further calls return at once without loading the newly
-        // selected index.
+        // While a download is running, further calls return at once; the URL selected meanwhile is
+        // loaded when that download ends.
         if (_urls.Count == 0 || _loading)
             return;
         _loading = true;
@@ -155,7 +155,13 @@ public partial class NewsImageCarousel : UserControl
         finally
         {
             // This is reset in finally so that later navigation can load again after a failure.
-            _loading = false;
+            // A URL selected during the download is loaded now, on the UI thread.
+            await Dispatcher.InvokeAsync(() =>
+            {
+                _loading = false;
+                if (_urls.Count > 0 && _urls[_index] != url)
+                    _ = LoadCurrentAsync();
+            });
         }
     }
 
