@@ -119,7 +119,6 @@ public partial class NewsImageCarousel : UserControl
                 using var http = new HttpClient { Timeout = TimeSpan.FromSeconds(25) };
                 http.DefaultRequestHeaders.TryAddWithoutValidation("User-Agent", "MinovikWorldLauncher/1.0 (+https://launcher-home.example)");
                 data = await http.GetByteArrayAsync(url).ConfigureAwait(false);
-                var bytes = data;
                 // ConfigureAwait(false) leaves the UI context, so the bitmap and the Image are
                 // handled through the Dispatcher.
                 await Dispatcher.InvokeAsync(() =>
@@ -127,7 +126,7 @@ public partial class NewsImageCarousel : UserControl
                     try
                     {
                         var bmp = new BitmapImage();
-                        using (var ms = new System.IO.MemoryStream(bytes))
+                        using (var ms = new System.IO.MemoryStream(data))
                         {
                             bmp.BeginInit();
                             bmp.StreamSource = ms;
